@@ -1,0 +1,111 @@
+using System;
+using OCR340Library;
+using System.Windows.Forms;
+using System.Runtime.CompilerServices;
+using System.Reflection;
+using M_Model;
+
+namespace EventBinding
+{
+    internal partial class EventBinder
+    {
+        internal static object TargetModule;
+
+        internal delegate void GenericEventHandler(object o);
+
+        /// <summary>
+        /// Sets every public field of the resolved type to a delegate of that same type, bound to a
+        /// method found by metadata token.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void BindEvents(int typemdt)
+        {
+            // 0x02000000 marks the TypeDef table, so typemdt is a row number. For example, 5 gives
+            // token 0x02000005.
+            Type type = ResolveTypeByToken(TargetModule, 0x2000000 + typemdt);
+            FieldInfo[] infoArray = type.GetFields();
+            for (int num2 = 0; num2 < infoArray.Length; num2++)
+            {
+                FieldInfo info = infoArray[num2];
+                // Adding 0x06000000 to a field token (0x04xxxxxx) gives 0x0Axxxxxx, a MemberRef
+                // token: field 0x04000012 maps to 0x0A000012. A token that does not resolve to a
+                // method throws here.
+                MethodInfo info2 = (MethodInfo)ResolveMethodByToken(TargetModule, GetMetadataToken(info) + 0x6000000);
+                // The target is null, so the fields must be static and each method static with a
+                // signature matching the delegate type.
+                SetFieldValue(info, null, (MulticastDelegate)CreateDelegateFromMethod(type, info2));
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public EventBinder() :base()
+        {
+            InitializeLibrary();
+            t86lWVK1tAD8ERLPreS(this);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static EventBinder()
+        {
+            InitializeLibrary();
+            // All tokens resolve against the manifest module of the assembly that defines type
+            // token 0x0200000D.
+            TargetModule = GetManifestModule(ToType(GetTypeHandleFromToken(0x200000D)).Assembly);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static Type ResolveTypeByToken(object o, int z)
+        {
+            return ((Module)o).ResolveType(z);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static int GetMetadataToken(object o)
+        {
+            return ((MemberInfo)o).MetadataToken;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object ResolveMethodByToken(object o, int z)
+        {
+            return ((Module)o).ResolveMethod(z);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object CreateDelegateFromMethod(Type o, object z)
+        {
+            return Delegate.CreateDelegate(o, (MethodInfo)z);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void SetFieldValue(object o, object z, object aa)
+        {
+            ((FieldInfo)o).SetValue(z, aa);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void InitializeLibrary()
+        {
+            LibraryInitializer.bXpdOPmzic1LO();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static RuntimeTypeHandle GetTypeHandleFromToken(int token)
+        {
+            return TypeHandleResolver.HQxdOPiBNZiVy(token);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static Type ToType(RuntimeTypeHandle o)
+        {
+            return Type.GetTypeFromHandle(o);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object GetManifestModule(object o)
+        {
+            return ((Assembly)o).ManifestModule;
+        }
+    }
+
+}
