@@ -1,0 +1,15 @@
+// Stand-in for the part of EventBinder that the protected build generated, which can't be had.
+// The constructor calls this in place of the object constructor, which already runs through
+// : base(), so there is nothing left for it to do.
+using System.Runtime.CompilerServices;
+
+namespace EventBinding
+{
+    internal partial class EventBinder
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void t86lWVK1tAD8ERLPreS(object o)
+        {
+        }
+    }
+}
