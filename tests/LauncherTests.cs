@@ -46,9 +46,10 @@ namespace OcrLauncher.Tests
         {
             for (int i = 0; i < 300; i++)
             {
-                if (File.Exists(log) && File.ReadAllText(log).Contains(text))
+                string content = File.Exists(log) ? File.ReadAllText(log) : "";
+                if (content.Contains(text))
                 {
-                    return File.ReadAllText(log);
+                    return content;
                 }
                 Thread.Sleep(100);
             }
