@@ -1,9 +1,7 @@
 using System;
 using OCR340Library;
-using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Reflection;
-using M_Model;
 
 namespace EventBinding
 {
@@ -33,12 +31,12 @@ namespace EventBinding
                 MethodInfo info2 = (MethodInfo)ResolveMethodByToken(TargetModule, GetMetadataToken(info) + 0x6000000);
                 // The target is null, so the fields must be static and each method static with a
                 // signature matching the delegate type.
-                SetFieldValue(info, null, (MulticastDelegate)CreateDelegateFromMethod(type, info2));
+                SetFieldValue(info, null, CreateDelegateFromMethod(type, info2));
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public EventBinder() :base()
+        public EventBinder()
         {
             InitializeLibrary();
             t86lWVK1tAD8ERLPreS(this);

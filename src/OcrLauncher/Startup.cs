@@ -24,8 +24,8 @@ namespace OcrLauncher
                 // This runs before anything else is set up, so a new launch ends any copy that is
                 // already running instead of opening beside it.
                 KillOtherInstances(Process.GetCurrentProcess());
-                GlobalParams.GlobalMemory.AppStartFile = Application.ExecutablePath;
-                GlobalParams.GlobalMemory.AppData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                GlobalMemory.AppStartFile = Application.ExecutablePath;
+                GlobalMemory.AppData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
                 // Both calls must come before the first window is created.
                 // SetCompatibleTextRenderingDefault throws once any window exists.
                 Application.EnableVisualStyles();
@@ -33,8 +33,7 @@ namespace OcrLauncher
                 LibraryInitializer.bXpdOPmzic1LO();
                 Form1 form = new Form1();
                 LogFile.WriteLog(ResourceStrings.dFgxg0BvW(0x5e));
-                Form form2 = form;
-                Application.Run(form2);
+                Application.Run(form);
             }
             catch (Exception exception)
             {
