@@ -16,22 +16,22 @@ namespace EventBinding
         /// method found by metadata token.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void BindEvents(int typemdt)
+        internal static void BindEvents(int typeRow)
         {
-            // 0x02000000 marks the TypeDef table, so typemdt is a row number. For example, 5 gives
+            // 0x02000000 marks the TypeDef table, so typeRow is a row number. For example, 5 gives
             // token 0x02000005.
-            Type type = ResolveTypeByToken(TargetModule, 0x2000000 + typemdt);
-            FieldInfo[] infoArray = type.GetFields();
-            for (int num2 = 0; num2 < infoArray.Length; num2++)
+            Type type = ResolveTypeByToken(TargetModule, 0x2000000 + typeRow);
+            FieldInfo[] fields = type.GetFields();
+            for (int i = 0; i < fields.Length; i++)
             {
-                FieldInfo info = infoArray[num2];
+                FieldInfo field = fields[i];
                 // Adding 0x06000000 to a field token (0x04xxxxxx) gives 0x0Axxxxxx, a MemberRef
                 // token: field 0x04000012 maps to 0x0A000012. A token that does not resolve to a
                 // method throws here.
-                MethodInfo info2 = (MethodInfo)ResolveMethodByToken(TargetModule, GetMetadataToken(info) + 0x6000000);
+                MethodInfo method = (MethodInfo)ResolveMethodByToken(TargetModule, GetMetadataToken(field) + 0x6000000);
                 // The target is null, so the fields must be static and each method static with a
                 // signature matching the delegate type.
-                SetFieldValue(info, null, CreateDelegateFromMethod(type, info2));
+                SetFieldValue(field, null, CreateDelegateFromMethod(type, method));
             }
         }
 
@@ -52,33 +52,33 @@ namespace EventBinding
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Type ResolveTypeByToken(object o, int z)
+        internal static Type ResolveTypeByToken(object module, int token)
         {
-            return ((Module)o).ResolveType(z);
+            return ((Module)module).ResolveType(token);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetMetadataToken(object o)
+        internal static int GetMetadataToken(object member)
         {
-            return ((MemberInfo)o).MetadataToken;
+            return ((MemberInfo)member).MetadataToken;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ResolveMethodByToken(object o, int z)
+        internal static object ResolveMethodByToken(object module, int token)
         {
-            return ((Module)o).ResolveMethod(z);
+            return ((Module)module).ResolveMethod(token);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object CreateDelegateFromMethod(Type o, object z)
+        internal static object CreateDelegateFromMethod(Type delegateType, object method)
         {
-            return Delegate.CreateDelegate(o, (MethodInfo)z);
+            return Delegate.CreateDelegate(delegateType, (MethodInfo)method);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetFieldValue(object o, object z, object aa)
+        internal static void SetFieldValue(object field, object target, object value)
         {
-            ((FieldInfo)o).SetValue(z, aa);
+            ((FieldInfo)field).SetValue(target, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -94,15 +94,15 @@ namespace EventBinding
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Type ToType(RuntimeTypeHandle o)
+        internal static Type ToType(RuntimeTypeHandle handle)
         {
-            return Type.GetTypeFromHandle(o);
+            return Type.GetTypeFromHandle(handle);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetManifestModule(object o)
+        internal static object GetManifestModule(object assembly)
         {
-            return ((Assembly)o).ManifestModule;
+            return ((Assembly)assembly).ManifestModule;
         }
     }
 

@@ -44,43 +44,43 @@ namespace OcrLauncher
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void KillOtherInstances(object o)
+        private static void KillOtherInstances(object currentProcess)
         {
-            string s = (string)ToLowerString(GetProcessName(o));
+            string ownName = (string)ToLowerString(GetProcessName(currentProcess));
             // The name loses its last 4 characters when it ends with resource string 0xba, then 7
             // more when it ends with 0xc6. Every other process name below is trimmed the same way
             // so both sides compare alike.
-            if (EndsWithText(s, GetResourceString(0xba)))
+            if (EndsWithText(ownName, GetResourceString(0xba)))
             {
-                s = (string)GetSubstring(s, 0, GetStringLength(s) - 4);
+                ownName = (string)GetSubstring(ownName, 0, GetStringLength(ownName) - 4);
             }
-            if (EndsWithText(s, GetResourceString(0xc6)))
+            if (EndsWithText(ownName, GetResourceString(0xc6)))
             {
-                s = (string)GetSubstring(s, 0, GetStringLength(s) - 7);
+                ownName = (string)GetSubstring(ownName, 0, GetStringLength(ownName) - 7);
             }
-            Process[] processArray = (Process[])GetAllProcesses();
-            for (int num2 = 0; num2 < processArray.Length; num2++)
+            Process[] processes = (Process[])GetAllProcesses();
+            for (int i = 0; i < processes.Length; i++)
             {
-                Process current = processArray[num2];
-                if (GetStartInfo(current) != null)
+                Process process = processes[i];
+                if (GetStartInfo(process) != null)
                 {
-                    string s2 = (string)ToLowerString(GetProcessName(current));
-                    if (EndsWithText(s2, GetResourceString(0xba)))
+                    string name = (string)ToLowerString(GetProcessName(process));
+                    if (EndsWithText(name, GetResourceString(0xba)))
                     {
-                        s2 = (string)GetSubstring(s2, 0, GetStringLength(s2) - 4);
+                        name = (string)GetSubstring(name, 0, GetStringLength(name) - 4);
                     }
-                    if (EndsWithText(s2, GetResourceString(0xc6)))
+                    if (EndsWithText(name, GetResourceString(0xc6)))
                     {
-                        s2 = (string)GetSubstring(s2, 0, GetStringLength(s2) - 7);
+                        name = (string)GetSubstring(name, 0, GetStringLength(name) - 7);
                     }
                     // The id check spares the process passed in, whose own name always matches.
-                    if (StringsEqual(s2, s) && GetProcessId(current) != GetProcessId(o))
+                    if (StringsEqual(name, ownName) && GetProcessId(process) != GetProcessId(currentProcess))
                     {
                         try
                         {
                             // Kill can fail if the process has already exited or access is denied.
                             // The failure is ignored so the remaining processes are still checked.
-                            KillProcess(current);
+                            KillProcess(process);
                         }
                         catch
                         {
@@ -88,7 +88,7 @@ namespace OcrLauncher
                     }
                 }
                 // Each Process returned by GetProcesses is disposed, whether or not it was killed.
-                DisposeComponent(current);
+                DisposeComponent(process);
             }
         }
 
@@ -101,39 +101,39 @@ namespace OcrLauncher
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetProcessName(object o)
+        internal static object GetProcessName(object process)
         {
-            return ((Process)o).ProcessName;
+            return ((Process)process).ProcessName;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ToLowerString(object o)
+        internal static object ToLowerString(object text)
         {
-            return ((string)o).ToLower();
+            return ((string)text).ToLower();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetResourceString(int o)
+        internal static object GetResourceString(int id)
         {
-            return ResourceStrings.dFgxg0BvW(o);
+            return ResourceStrings.dFgxg0BvW(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool EndsWithText(object o, object z)
+        internal static bool EndsWithText(object text, object suffix)
         {
-            return ((string)o).EndsWith((string)z);
+            return ((string)text).EndsWith((string)suffix);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetStringLength(object o)
+        internal static int GetStringLength(object text)
         {
-            return ((string)o).Length;
+            return ((string)text).Length;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubstring(object o, int z, int aa)
+        internal static object GetSubstring(object text, int startIndex, int length)
         {
-            return ((string)o).Substring(z, aa);
+            return ((string)text).Substring(startIndex, length);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -143,33 +143,33 @@ namespace OcrLauncher
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetStartInfo(object o)
+        internal static object GetStartInfo(object process)
         {
-            return ((Process)o).StartInfo;
+            return ((Process)process).StartInfo;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool StringsEqual(object o, object z)
+        internal static bool StringsEqual(object left, object right)
         {
-            return (string)o == (string)z;
+            return (string)left == (string)right;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetProcessId(object o)
+        internal static int GetProcessId(object process)
         {
-            return ((Process)o).Id;
+            return ((Process)process).Id;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void KillProcess(object o)
+        internal static void KillProcess(object process)
         {
-            ((Process)o).Kill();
+            ((Process)process).Kill();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void DisposeComponent(object o)
+        internal static void DisposeComponent(object component)
         {
-            ((Component)o).Dispose();
+            ((Component)component).Dispose();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
