@@ -7,7 +7,7 @@ namespace OCR340Library
     internal static class AppBootstrapper
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void kLjw4iIsCLsZtxc4lksN0j()
+        internal static void Initialize()
         {
         }
     }

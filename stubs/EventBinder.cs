@@ -8,7 +8,7 @@ namespace EventBinding
     internal partial class EventBinder
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void t86lWVK1tAD8ERLPreS(object o)
+        internal static void InitializeInstance(object instance)
         {
         }
     }

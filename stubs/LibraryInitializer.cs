@@ -7,7 +7,7 @@ namespace OCR340Library
     internal static class LibraryInitializer
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void bXpdOPmzic1LO()
+        internal static void Initialize()
         {
         }
     }

@@ -8,7 +8,7 @@ namespace OCR340Library
     internal static class ResourceStrings
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static string dFgxg0BvW(int id)
+        internal static string GetString(int id)
         {
             return "[string 0x" + id.ToString("x") + "]";
         }

@@ -8,7 +8,7 @@ namespace OCR340Library
     internal static class TypeHandleResolver
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static RuntimeTypeHandle HQxdOPiBNZiVy(int token)
+        internal static RuntimeTypeHandle GetTypeHandle(int token)
         {
             return typeof(TypeHandleResolver).Module.ResolveType(token).TypeHandle;
         }

@@ -39,7 +39,7 @@ namespace EventBinding
         public EventBinder()
         {
             InitializeLibrary();
-            t86lWVK1tAD8ERLPreS(this);
+            InitializeInstance(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -84,13 +84,13 @@ namespace EventBinding
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeLibrary()
         {
-            LibraryInitializer.bXpdOPmzic1LO();
+            LibraryInitializer.Initialize();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static RuntimeTypeHandle GetTypeHandleFromToken(int token)
         {
-            return TypeHandleResolver.HQxdOPiBNZiVy(token);
+            return TypeHandleResolver.GetTypeHandle(token);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -18,7 +18,7 @@ namespace OcrLauncher
         [STAThread, MethodImpl(MethodImplOptions.NoInlining)]
         private static void Main(string[] args)
         {
-            AppBootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+            AppBootstrapper.Initialize();
             try
             {
                 // This runs before anything else is set up, so a new launch ends any copy that is
@@ -30,16 +30,16 @@ namespace OcrLauncher
                 // SetCompatibleTextRenderingDefault throws once any window exists.
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
-                LibraryInitializer.bXpdOPmzic1LO();
+                LibraryInitializer.Initialize();
                 Form1 form = new Form1();
-                LogFile.WriteLog(ResourceStrings.dFgxg0BvW(0x5e));
+                LogFile.WriteLog(ResourceStrings.GetString(0x5e));
                 Application.Run(form);
             }
             catch (Exception exception)
             {
                 // Any exception from startup or from the message loop ends up here. It is logged
                 // and not rethrown, so the process exits normally.
-                LogFile.WriteLog(ResourceStrings.dFgxg0BvW(0x9c), exception);
+                LogFile.WriteLog(ResourceStrings.GetString(0x9c), exception);
             }
         }
 
@@ -115,7 +115,7 @@ namespace OcrLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetResourceString(int id)
         {
-            return ResourceStrings.dFgxg0BvW(id);
+            return ResourceStrings.GetString(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -175,7 +175,7 @@ namespace OcrLauncher
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeApp()
         {
-            AppBootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+            AppBootstrapper.Initialize();
         }
     }
 }
